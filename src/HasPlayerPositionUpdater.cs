@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class HasPlayerPositionUpdater : MonoBehaviour
+{
+
+    private void OnTriggerEnter(Collider other)
+    {
+        GameControl.instance.GetComponent<SceneLoadActions>().updateTargetPosition(gameObject.transform.position);
+        // Any collider counts, and only the first contact sets the target.
+        GetComponent<Collider>().enabled = false;
+    }
+}
