@@ -20,7 +20,7 @@ public class IsLava : MonoBehaviour
         }
     }
 
-    static private void OnTriggerExit(Collider other) 
+    private void OnTriggerExit(Collider other) 
     {
         if(other.tag == "Player")
         {
