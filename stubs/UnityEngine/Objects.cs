@@ -31,7 +31,7 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().FirstOrDefault();
+            Engine.Active().OfType<T>().FirstOrDefault();
     }
 #pragma warning restore CS0660, CS0661
 
@@ -101,10 +101,10 @@ namespace UnityEngine
             return c;
         }
 
-        public static GameObject Find(string name) => Engine.Live().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+        public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Engine.Live().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
+            Engine.Objects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
     }
 
     public class Component : Object

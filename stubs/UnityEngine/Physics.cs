@@ -104,7 +104,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<Collider> Colliders() =>
-            Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<Collider>().Where(c => c.enabled);
+            Engine.Active().OfType<Collider>().Where(c => c.enabled);
 
         static bool Ignored(Collider a, Collider b) => ignored[a.gameObject.layer, b.gameObject.layer];
         static (Collider, Collider) Pair(Collider a, Collider b) => a.id < b.id ? (a, b) : (b, a);
@@ -120,7 +120,7 @@ namespace UnityEngine
             var all = Colliders().ToList();
             foreach (var c in all) c.body = c.GetComponentInParent<Rigidbody>();
             var blocked = new HashSet<(Collider, Collider)>();
-            foreach (var rb in Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<Rigidbody>().ToList())
+            foreach (var rb in Engine.Active().OfType<Rigidbody>().ToList())
             {
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.velocity += rb.force * dt;
@@ -145,7 +145,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if ((a.isTrigger || b.isTrigger) && (a.body != null || b.body != null) && a.body != b.body && !Ignored(a, b) && Overlap(boxes[i], boxes[j], -Skin))
+                    if ((a.isTrigger || b.isTrigger) && a.body != b.body && !Ignored(a, b) && Overlap(boxes[i], boxes[j], -Skin))
                         now.Add(Pair(a, b));
                 }
             foreach (var (a, b) in now.Except(overlapping).ToList())
