@@ -12,7 +12,7 @@ public class GameControl : MonoBehaviour
 
     public bool checkpoints;
 
-    Vector3 curCheckPointPosition;
+    Vector3 curCheckPointPosition = new Vector3(25, 13, 0);
 
     void Awake() {
         // The first instance becomes the singleton. Destroy is deferred, so a duplicate still runs
@@ -25,6 +25,8 @@ public class GameControl : MonoBehaviour
 
         musicPlayer = GetComponent<AudioSource>();
         Physics.IgnoreLayerCollision(8, 10, false);
+        Physics.IgnoreLayerCollision(8, LayerMask.NameToLayer("Enemy"), false);
+        Physics.IgnoreLayerCollision(8, LayerMask.NameToLayer("EnemyProjectile"), false);
         // Time scale, gravity, layer collisions and the static flag outlive a reload, so each load
         // resets them.
         Time.timeScale = 1;
@@ -82,11 +84,13 @@ public class GameControl : MonoBehaviour
 
         if (checkpoints)
         {
-            // With checkpoints on, a fresh Player prefab spawns at a fixed point instead of
-            // reloading the scene.
+            // With checkpoints on, a fresh Player prefab spawns at the last checkpoint (a fixed
+            // point before the first) instead of reloading the scene.
             GameObject par = player;
             Destroy(par);
-            var playerObj = Instantiate(Resources.Load("Player"), new Vector3(25, 13, 0), Quaternion.identity);
+            player = (GameObject)Instantiate(Resources.Load("Player"), curCheckPointPosition, Quaternion.identity);
+            player.name = "Player";
+            Camera.main.GetComponent<CameraController>().player = player.transform;
         }
         else
         { 

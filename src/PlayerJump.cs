@@ -45,10 +45,10 @@ public class PlayerJump : MonoBehaviour
         }
         if (Input.GetKeyUp(KeyCode.Z))
         {
-            if (!IsGrounded() && rigid.velocity.y != 0)
+            if (!IsGrounded() && (PlayerState.inAntiGravity ? rigid.velocity.y < 0 : rigid.velocity.y > 0))
             {
-                // Letting go of Z while airborne scales vertical speed. With jumpReducer 0.5, 12
-                // becomes 6.
+                // Letting go of Z while rising, away from the floor, scales vertical speed. With
+                // jumpReducer 0.5, 12 becomes 6.
                 newVel.y = rigid.velocity.y * jumpReducer;
             }
         }
@@ -69,10 +69,10 @@ public class PlayerJump : MonoBehaviour
     {
         Vector3 dir = PlayerState.inAntiGravity ? Vector3.up : Vector3.down;
         Ray ray = new Ray(col.bounds.center, dir);
-        // The radius is 0.05 narrower than the collider and the cast reaches 0.05 past its
-        // half-height, toward the floor or, under anti-gravity, the ceiling.
+        // The radius is 0.05 narrower than the collider and the sphere's edge reaches 0.05 past
+        // the collider, toward the floor or, under anti-gravity, the ceiling.
         float radius = col.bounds.extents.x - .05f;
-        float dist = col.bounds.extents.y + .05f;
+        float dist = col.bounds.extents.y - radius + .05f;
 
         return Physics.SphereCast(ray, radius, dist);
     }

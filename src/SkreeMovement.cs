@@ -77,7 +77,6 @@ public class SkreeMovement : EnemyMovement
         if (curState == SkreeState.Landed)
         {
             rb.velocity = Vector3.zero;
-            StartCoroutine(WaitAndExplode());
         }
     }
 
@@ -105,6 +104,7 @@ public class SkreeMovement : EnemyMovement
         if (other.gameObject.layer == LayerMask.NameToLayer("Wall") && curState == SkreeState.Attacking)
         {
             curState = SkreeState.Landed;
+            StartCoroutine(WaitAndExplode());
         }
     }
 

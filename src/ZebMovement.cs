@@ -29,7 +29,7 @@ public class ZebMovement : EnemyMovement
         goingRight = transform.position.x < player.transform.position.x;
         if (goingRight)
         {
-            transform.localScale = new Vector3(-1f, 1f);
+            transform.localScale = new Vector3(-1f, 1f, 1f);
         }
     }
 

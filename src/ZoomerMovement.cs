@@ -97,8 +97,9 @@ public class ZoomerMovement : EnemyMovement
                 curDirection = nextCounterClockWise;
             }
         }
-        // This runs after the edge step in the same frame, so one frame can apply both turns.
-        if (collide)
+        // A wall ahead turns it only while ground is still below; after an edge wrap this
+        // frame's rays are stale, so the next frame decides.
+        if (collide && reachedEndOfWall)
         {
             if (startingRight)
             {

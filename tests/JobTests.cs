@@ -193,11 +193,29 @@ public class JobTests
             Assert.Equal(1, Time.timeScale);
             Assert.False(player);
             if (checkpoints)
-                Assert.Equal(new Vector3(25, 13), p.At("Player(Clone)"));
+            {
+                Assert.Equal(new Vector3(25, 13), p.At("Player"));
+                // Through the checkpoint at x 6, then a second death: the new Player is handed on.
+                p.Teleport(5);
+                p.Run(10, KeyCode.RightArrow);
+                p.Teleport(8);
+                for (int i = 0; i < 700 && p.Count("[audio] Death") < 2; i++) p.Run(1);
+                p.Run(120);
+                Assert.Equal(new Vector3(6, 1), p.At("Player"));
+                Assert.Same(p.Player.transform, p.Get<CameraController>("Main Camera").player);
+            }
             else
             {
                 Assert.Equal("EN: 30", p.Text("Health UI"));
                 Assert.Equal(new Vector3(0, 1), p.At("Player"));
+                // Killed by an enemy, which makes the Player invulnerable: after the reload enemies hurt again.
+                p.Get<HasHealth>("Player").ChangeHealth(-25);
+                p.Teleport(12);
+                for (int i = 0; i < 240 && p.Count("[audio] Death") < 2; i++) p.Run(1);
+                p.Run(120);
+                p.Teleport(12);
+                for (int i = 0; i < 240 && p.Text("Health UI") == "EN: 30"; i++) p.Run(1);
+                Assert.Equal("EN: 20", p.Text("Health UI"));
             }
         }
     }
@@ -310,6 +328,17 @@ public class JobTests
         int frames = 0;
         for (; frames < 200 && p["Skree"] != null; frames++) p.Run(1);
         Assert.InRange(frames, 140, 160);
+        Assert.Equal(4, Engine.Objects.Count(go => go.name == "Enemy Bullet(Clone)"));
+
+        // A freeze (as a pick-up makes) from the frame it lands still gives one burst.
+        p = new Play();
+        p.Teleport(30);
+        p.Run(2);
+        for (int i = 0; i < 200 && p.Velocity("Skree").y != 0; i++) p.Run(1);
+        Time.timeScale = 0;
+        p.Run(30);
+        Time.timeScale = 1;
+        p.Run(70);
         Assert.Equal(4, Engine.Objects.Count(go => go.name == "Enemy Bullet(Clone)"));
     }
 
