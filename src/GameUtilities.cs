@@ -88,12 +88,12 @@ public class GameUtilities
     {
         SpriteRenderer sr = player.GetComponentInChildren<SpriteRenderer>();
 
-        int playerMask = LayerMask.NameToLayer("Player");
-        int enemyMask = LayerMask.NameToLayer("Enemy");
-        int bulletMask = LayerMask.NameToLayer("EnemyProjectile");
+        int playerLayer = LayerMask.NameToLayer("Player");
+        int enemyLayer = LayerMask.NameToLayer("Enemy");
+        int bulletLayer = LayerMask.NameToLayer("EnemyProjectile");
 
-        Physics.IgnoreLayerCollision(playerMask, enemyMask, true);
-        Physics.IgnoreLayerCollision(playerMask, bulletMask, true);
+        Physics.IgnoreLayerCollision(playerLayer, enemyLayer, true);
+        Physics.IgnoreLayerCollision(playerLayer, bulletLayer, true);
 
         for (int i = 0; i < numFlashes; i++)
         {
@@ -104,7 +104,7 @@ public class GameUtilities
         }
 
         // Always restored to colliding, so overlapping calls end when the first one finishes.
-        Physics.IgnoreLayerCollision(playerMask, enemyMask, false);
-        Physics.IgnoreLayerCollision(playerMask, bulletMask, false);
+        Physics.IgnoreLayerCollision(playerLayer, enemyLayer, false);
+        Physics.IgnoreLayerCollision(playerLayer, bulletLayer, false);
     }
 }
