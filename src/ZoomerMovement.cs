@@ -65,15 +65,14 @@ public class ZoomerMovement : EnemyMovement
 
     private void Update()
     {
-        // True means ground is still below; false means the zoomer has passed the edge and must
-        // wrap around the corner.
-        bool reachedEndOfWall = Physics.Raycast(lookDown, out RaycastHit hit,
+        // False means the zoomer has passed the edge and must wrap around the corner.
+        bool groundBelow = Physics.Raycast(lookDown, out RaycastHit hit,
             0.65f, LayerMask.GetMask("Wall"));
         
         bool collide = Physics.Raycast(lookForward, out RaycastHit hit2,
             0.51f, LayerMask.GetMask("Wall"));
 
-        if (reachedEndOfWall)
+        if (groundBelow)
         {
             lastGroundBlock = hit.collider.gameObject;
         }
@@ -99,7 +98,7 @@ public class ZoomerMovement : EnemyMovement
         }
         // A wall ahead turns it only while ground is still below; after an edge wrap this
         // frame's rays are stale, so the next frame decides.
-        if (collide && reachedEndOfWall)
+        if (collide && groundBelow)
         {
             if (startingRight)
             {
