@@ -85,11 +85,11 @@ public class SkreeMovement : EnemyMovement
         yield return new WaitForSeconds(1f);
         // The offsets are local, then normalized. (-1, 0.25) becomes about (-0.97, 0.24), which is
         // about (-9.7, 2.4) at bulletSpeed 10.
-        Vector3[] eightWayExplosionVector = new Vector3[] {new Vector3(-1, 0.25f), new Vector3(-0.5f,1),
+        Vector3[] explosionOffsets = new Vector3[] {new Vector3(-1, 0.25f), new Vector3(-0.5f,1),
         new Vector3(0.5f,1), new Vector3(1,0.25f)};
-        foreach (Vector3 c in eightWayExplosionVector)
+        foreach (Vector3 offset in explosionOffsets)
         {
-            Vector3 spawnAt = transform.TransformPoint(c);
+            Vector3 spawnAt = transform.TransformPoint(offset);
             Vector3 newDirection = (spawnAt - transform.position).normalized;
             GameUtilities.ShootEnemyBullet(spawnAt, newDirection * bulletSpeed);
         }
