@@ -86,8 +86,7 @@ public class GameControl : MonoBehaviour
         {
             // With checkpoints on, a fresh Player prefab spawns at the last checkpoint (a fixed
             // point before the first) instead of reloading the scene.
-            GameObject par = player;
-            Destroy(par);
+            Destroy(player);
             player = (GameObject)Instantiate(Resources.Load("Player"), curCheckPointPosition, Quaternion.identity);
             player.name = "Player";
             Camera.main.GetComponent<CameraController>().player = player.transform;
@@ -106,7 +105,7 @@ public class GameControl : MonoBehaviour
     /// Fits the largest w:h area: on 1920x1080 at 16:15 the width becomes 1152.
     /// </summary>
     void SetRatio(float w, float h) {
-        if((float)Screen.width / (float)Screen.height > (w/h)) {
+        if((float)Screen.width / Screen.height > (w/h)) {
             Screen.SetResolution((int)(Screen.height * (w/h)), Screen.height, true);
         } else {
             Screen.SetResolution(Screen.width, (int)(Screen.width * (h/w)), true);

@@ -33,7 +33,7 @@ public class PlayerCollisionDetection : MonoBehaviour
         {
             // Rays point the way the player faces. Only walls hit while off the ground stop
             // horizontal motion.
-            if (Physics.Raycast(transform.position + new Vector3(0, offsetPoints[pos], 0), (Vector3)direction, out hit, collisionLength)
+            if (Physics.Raycast(transform.position + new Vector3(0, offsetPoints[pos], 0), direction, out hit, collisionLength)
                 && hit.collider.gameObject.layer == LayerMask.NameToLayer("Wall") && !PlayerJump.onGround)
             {
                 Vector3 rbvelocity = rb.velocity;
@@ -41,7 +41,7 @@ public class PlayerCollisionDetection : MonoBehaviour
                 rbvelocity.x = 0;
                 rb.velocity = rbvelocity;
             }
-            Debug.DrawRay(transform.position + new Vector3(0, offsetPoints[pos], 0), (Vector3)direction * collisionLength);
+            Debug.DrawRay(transform.position + new Vector3(0, offsetPoints[pos], 0), direction * collisionLength);
         }
     }
 }
